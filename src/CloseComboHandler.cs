@@ -1,0 +1,4 @@
+namespace ResponseUI
+{
+    public delegate void CloseComboHandler();
+}

@@ -1,0 +1,62 @@
+using System.Windows.Forms;
+
+namespace ResponseUI
+{
+    public class TagDialog
+    {
+        System.Windows.Forms.Form formCustomize;
+        System.Windows.Forms.Form formTags;
+
+        public TagDialog()
+        {
+            try
+            {
+
+                formCustomize = new FormCustomize();
+                formTags = new FormTags();
+            }
+            catch
+            {
+            }
+        }
+
+
+        // Returns:
+        //     A System.Windows.Forms.DialogResult value that represents the result of the
+        //     dialog box. Cancel is returned if the customize dialog is not confirmed;
+        //     Abort is returned if the dialogs could not be created or an error occurs.
+        public DialogResult ShowDialog(string outputDBPath)
+        {
+            try
+            {
+                if (formCustomize == null || formTags == null)
+                {
+                    return DialogResult.Abort;
+                }
+
+                //Only show the customize dialog for a new database
+                if (DBHelper.GetCurriculumProfile() == "N/A" && DBHelper.GetExtensionProfile() == "N/A")
+                {
+                    (formCustomize as FormCustomize).SetRightToLeft(ResourceManager.IsRightToLeft());
+                    if (DialogResult.OK != formCustomize.ShowDialog())
+                    {
+                        return System.Windows.Forms.DialogResult.Cancel;
+                    }
+                }
+
+                (formTags as FormTags).SetOutputDBPath(outputDBPath);
+                (formTags as FormTags).SetRightToLeft(ResourceManager.IsRightToLeft());
+
+                return formTags.ShowDialog();
+              
+            }
+            catch
+            {
+                return DialogResult.Abort;
+            }
+
+            
+        }
+
+    }
+}
