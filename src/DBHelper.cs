@@ -175,9 +175,9 @@ namespace ResponseUI
             {    
                 return;
             }                  
-            // Registry value names are case-insensitive, so this value is the one
-            // GetAuthorityProfile reads as "authorityName".
-            key.SetValue("authorityname", value);        
+            // Written under the same name GetAuthorityProfile reads: under Mono, registry value
+            // names are case-sensitive.
+            key.SetValue("authorityName", value);        
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace ResponseUI
 
         public void SetRightToLeft(bool rtol)
         {
-            UIHelper.SetRightToLeft(this, m_subjectDropDownList, m_subjectDropDownList, rtol);
+            UIHelper.SetRightToLeft(this, m_gradeDropDownList, m_subjectDropDownList, rtol);
         }
 
         private void FormCustomize_Shown(object sender, EventArgs e)
@@ -235,7 +235,7 @@ namespace ResponseUI
             }
 
             if (!bFoundCountry)
-                comboBoxCountries.SelectedValue = (short)32767;
+                comboBoxCountries.SelectedValue = 32767;
 
             if (Convert.ToInt16(comboBoxCountries.SelectedValue) == 32767)
             {
