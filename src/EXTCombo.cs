@@ -15,6 +15,7 @@ namespace ResponseUI
         private ToolStripControlHost m_host;
         private ToolStripDropDown m_dropDown;
         private bool m_clearingItems;
+        private bool m_textChanged;
 
         public string Instruction { get; set; }
 
@@ -42,6 +43,8 @@ namespace ResponseUI
 
         public void SetText(string text)
         {
+            string previous = Text;
+            m_textChanged = false;
             if (!Items.Contains(text))
             {
                 // the list holds only the text shown, so it can be selected in every style
@@ -51,6 +54,11 @@ namespace ResponseUI
                 Items.Add(text);
             }
             SelectedItem = text;
+            // Mono raises no TextChanged when a DropDownList combo changes its selection
+            if (!m_textChanged && Text != previous)
+            {
+                base.OnTextChanged(EventArgs.Empty);
+            }
         }
 
         public void DisableControls()
@@ -108,8 +116,18 @@ namespace ResponseUI
         {
             if (!m_clearingItems)
             {
+                m_textChanged = true;
                 base.OnTextChanged(e);
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && m_dropDown != null)
+            {
+                m_dropDown.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         private void dropDown_Closed(object sender, ToolStripDropDownClosedEventArgs e)

@@ -119,9 +119,22 @@ namespace ResponseUI.Tests
                 }
             };
             timer.Start();
-            DialogResult result = new TagDialog().ShowDialog(outputDBPath);
+            TagDialog dialog = new TagDialog();
+            DialogResult result = dialog.ShowDialog(outputDBPath);
             timer.Stop();
             timer.Dispose();
+            // disposed here, while the display is still there
+            Form formTags = Get<Form>(dialog, "formTags");
+            if (formTags != null)
+            {
+                Get<Form>(formTags, "m_formCustomize").Dispose();
+                formTags.Dispose();
+            }
+            Form formCustomize = Get<Form>(dialog, "formCustomize");
+            if (formCustomize != null)
+            {
+                formCustomize.Dispose();
+            }
             if (failure != null)
             {
                 throw new Exception("step failed", failure);

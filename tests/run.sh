@@ -8,4 +8,4 @@ dotnet build tests/ResponseUI.Tests.csproj
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 HOME=$(mktemp -d)
 export HOME MONO_REGISTRY_PATH="$HOME/machine-registry"
-xvfb-run -a mono "$runner" tests/bin/Debug/net48/ResponseUI.Tests.dll -parallel none -noshadow "$@"
+xvfb-run -a mono "$runner" tests/bin/Debug/net48/ResponseUI.Tests.dll -parallel none -noshadow -noappdomain "$@"
