@@ -86,9 +86,19 @@ namespace ResponseUI.Tests
             Queue<Step> queue = new Queue<Step>(steps);
             Exception failure = null;
             DateTime deadline = DateTime.Now.AddSeconds(30);
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
+            // Mono never reenters a timer's Tick, so each step runs on its own timer and a
+            // fresh one handles the dialogs the step opens
+            List<Timer> timers = new List<Timer>();
+            EventHandler tick = null;
+            Action startTimer = delegate
+            {
+                Timer timer = new Timer();
+                timer.Interval = 50;
+                timer.Tick += tick;
+                timers.Add(timer);
+                timer.Start();
+            };
+            tick = delegate
             {
                 if (queue.Count == 0 || failure != null)
                 {
@@ -103,7 +113,9 @@ namespace ResponseUI.Tests
                 {
                     try
                     {
-                        queue.Dequeue().Action(form);
+                        Step step = queue.Dequeue();
+                        startTimer();
+                        step.Action(form);
                     }
                     catch (Exception e)
                     {
@@ -118,11 +130,13 @@ namespace ResponseUI.Tests
                     }
                 }
             };
-            timer.Start();
+            startTimer();
             TagDialog dialog = new TagDialog();
             DialogResult result = dialog.ShowDialog(outputDBPath);
-            timer.Stop();
-            timer.Dispose();
+            foreach (Timer timer in timers)
+            {
+                timer.Dispose();
+            }
             // disposed here, while the display is still there
             Form formTags = Get<Form>(dialog, "formTags");
             if (formTags != null)
