@@ -97,7 +97,6 @@ namespace ResponseUI
             DroppedDown = false;
             (m_control as IEXTCombo).SetUserInterface();
             m_host.Width = Width;
-            m_dropDown.RightToLeft = RightToLeft == RightToLeft.Yes ? RightToLeft.Yes : RightToLeft.No;
             m_dropDown.Show(this, 0, Height);
             m_control.Size = m_host.Size;
             m_control.Focus();

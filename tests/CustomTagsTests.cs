@@ -1,0 +1,82 @@
+using System;
+using System.Windows.Forms;
+using Xunit;
+using static ResponseUI.Tests.Host;
+
+namespace ResponseUI.Tests
+{
+    // J7: custom tags from the tree's context menu, kept in customtags.db
+    public class CustomTagsTests
+    {
+        static TreeNode Create(TagTree tagTree, TreeView tree, TreeNode under)
+        {
+            tree.SelectedNode = under;
+            Call(tagTree, "createCustomTagToolStripMenuItem_Click", null, EventArgs.Empty);
+            TreeNode created = tree.SelectedNode;
+            created.EndEdit(false);
+            return created;
+        }
+
+        static void Rename(TagTree tagTree, TreeView tree, TreeNode node, string text)
+        {
+            tree.SelectedNode = node;
+            Call(tagTree, "renameCustomTagToolStripMenuItem_Click", null, EventArgs.Empty);
+            Call(tagTree, "treeViewTags_AfterLabelEdit", tree, new NodeLabelEditEventArgs(node, text));
+            node.EndEdit(true);
+        }
+
+        [Fact]
+        public void CreateRenameAndDeleteAreKeptAcrossRuns()
+        {
+            Teacher("US", "Ohio", "3", "Number", "Ohio Math", "1,2");
+            string warning = null;
+            Show(NewQuestion(),
+                On("FormTags", form =>
+                {
+                    TagTree tagTree = Get<TagTree>(form, "treeTags");
+                    TreeView tree = Tree(form);
+                    TreeNode root = Node(tree, "Custom Tags");
+                    TreeNode first = Create(tagTree, tree, root);
+                    TreeNode second = Create(tagTree, tree, root);
+                    Assert.Equal(new[] { "New Tag", "New Tag 1" }, Texts(root.Nodes));
+
+                    Rename(tagTree, tree, second, "Fractions");
+                    Rename(tagTree, tree, second, "New Tag");
+                    Assert.Equal(new[] { "New Tag", "Fractions" }, Texts(root.Nodes));
+
+                    Create(tagTree, tree, Node(tree, "Custom Tags", "Fractions"));
+                    Assert.IsType<HiddenCheckBoxTreeNode>(Node(tree, "Custom Tags", "Fractions"));
+                    Assert.NotNull(Node(tree, "Custom Tags", "Fractions", "New Tag"));
+
+                    tree.SelectedNode = first;
+                    Call(tagTree, "removeCustomTagToolStripMenuItem_Click", null, EventArgs.Empty);
+                    Assert.Equal(new[] { "Fractions" }, Texts(root.Nodes));
+                    form.Close();
+                }),
+                On("MessageBoxForm", box =>
+                {
+                    warning = box.Text;
+                    box.Close();
+                }));
+            Assert.Equal("Rename", warning);
+
+            Show(NewQuestion(), On("FormTags", form =>
+            {
+                TreeView tree = Tree(form);
+                Assert.Equal(new[] { "New Tag" }, Texts(Node(tree, "Custom Tags", "Fractions").Nodes));
+                Node(tree, "Custom Tags", "Fractions", "New Tag").Checked = true;
+                Assert.Equal(new[] { "Fractions:New Tag" }, Rows(form));
+
+                tree.SelectedNode = Node(tree, "Custom Tags", "Fractions");
+                Call(Get<TagTree>(form, "treeTags"), "removeCustomTagToolStripMenuItem_Click", null, EventArgs.Empty);
+                form.Close();
+            }));
+
+            Show(NewQuestion(), On("FormTags", form =>
+            {
+                Assert.Empty(Node(Tree(form), "Custom Tags").Nodes);
+                form.Close();
+            }));
+        }
+    }
+}
