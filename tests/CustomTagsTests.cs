@@ -28,7 +28,7 @@ namespace ResponseUI.Tests
         [Fact]
         public void CreateRenameAndDeleteAreKeptAcrossRuns()
         {
-            Teacher("US", "Ohio", "3", "Number", "Ohio Math", "1,2");
+            OhioTeacher();
             string warning = null;
             Show(NewQuestion(),
                 On("FormTags", form =>

@@ -64,6 +64,16 @@ namespace ResponseUI.Tests
             }
         }
 
+        /// <summary>
+        /// A standard that the Ohio teacher's tree shows, by the path of its node.
+        /// </summary>
+        public static readonly string[] OhioStandard = { "Ohio Math", "Grade 3", "Number", "1 Whole numbers", "1.a Read and write numbers to 1000" };
+
+        public static void OhioTeacher()
+        {
+            Teacher("US", "Ohio", "3", "Number", "Ohio Math", "1,2");
+        }
+
         public static string Profile(string name)
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(NOTEBOOK_KEY + @"\Teacher Profile"))

@@ -8,13 +8,7 @@ namespace ResponseUI.Tests
     // J5, J6: Finish saves the question's tags and the recent tags
     public class SaveTests
     {
-        static readonly string[] Standard = { "Ohio Math", "Grade 3", "Number", "1 Whole numbers", "1.a Read and write numbers to 1000" };
         static readonly string[] TagSetTag = { "Thinking Skills", "Remembering", "Recall facts" };
-
-        static void OhioTeacher()
-        {
-            Teacher("US", "Ohio", "3", "Number", "Ohio Math", "1,2");
-        }
 
         static Step CheckAndFinish(params string[][] paths)
         {
@@ -33,14 +27,14 @@ namespace ResponseUI.Tests
         {
             OhioTeacher();
             string question = NewQuestion();
-            Assert.Equal(DialogResult.OK, Show(question, CheckAndFinish(Standard, TagSetTag)));
+            Assert.Equal(DialogResult.OK, Show(question, CheckAndFinish(OhioStandard, TagSetTag)));
             Assert.True(File.Exists(question));
 
             Show(question, On("FormTags", form =>
             {
-                Assert.True(Node(Tree(form), Standard).Checked);
+                Assert.True(Node(Tree(form), OhioStandard).Checked);
                 Assert.True(Node(Tree(form), TagSetTag).Checked);
-                Assert.Equal(new[] { Standard[4], TagSetTag[2] }, Rows(form));
+                Assert.Equal(new[] { OhioStandard[4], TagSetTag[2] }, Rows(form));
                 Assert.Null(Node(Tree(form), "Other Tags"));
                 form.Close();
             }));
@@ -49,10 +43,10 @@ namespace ResponseUI.Tests
             Teacher("US", "Texas", "0", "Number", "Texas Math", "1,2");
             Show(question, On("FormTags", form =>
             {
-                TreeNode other = Node(Tree(form), new[] { "Other Tags", "Ohio Math", "Grade 3", "Number", Standard[3], Standard[4] });
+                TreeNode other = Node(Tree(form), new[] { "Other Tags", "Ohio Math", "Grade 3", "Number", OhioStandard[3], OhioStandard[4] });
                 Assert.True(other.Checked);
                 Assert.True(Node(Tree(form), TagSetTag).Checked);
-                Assert.Contains(Standard[4], Rows(form));
+                Assert.Contains(OhioStandard[4], Rows(form));
                 form.Close();
             }));
         }
@@ -64,7 +58,7 @@ namespace ResponseUI.Tests
             string question = NewQuestion();
             Assert.Equal(DialogResult.Cancel, Show(question, On("FormTags", form =>
             {
-                Node(Tree(form), Standard).Checked = true;
+                Node(Tree(form), OhioStandard).Checked = true;
                 Get<Button>(form, "buttonCancel").PerformClick();
             })));
             Assert.False(File.Exists(question));
@@ -75,20 +69,20 @@ namespace ResponseUI.Tests
         {
             OhioTeacher();
             string question = NewQuestion();
-            Show(question, CheckAndFinish(Standard));
+            Show(question, CheckAndFinish(OhioStandard));
 
             Show(NewQuestion(), On("FormTags", form =>
             {
-                Assert.Equal(new[] { Standard[4] }, Texts(Node(Tree(form), "Recent Tags").Nodes));
-                Assert.False(Node(Tree(form), "Recent Tags", Standard[4]).Checked);
+                Assert.Equal(new[] { OhioStandard[4] }, Texts(Node(Tree(form), "Recent Tags").Nodes));
+                Assert.False(Node(Tree(form), "Recent Tags", OhioStandard[4]).Checked);
                 Node(Tree(form), TagSetTag).Checked = true;
                 Get<Button>(form, "buttonOk").PerformClick();
             }));
 
             Show(question, On("FormTags", form =>
             {
-                Assert.Equal(new[] { TagSetTag[2], Standard[4] }, Texts(Node(Tree(form), "Recent Tags").Nodes));
-                Assert.True(Node(Tree(form), "Recent Tags", Standard[4]).Checked);
+                Assert.Equal(new[] { TagSetTag[2], OhioStandard[4] }, Texts(Node(Tree(form), "Recent Tags").Nodes));
+                Assert.True(Node(Tree(form), "Recent Tags", OhioStandard[4]).Checked);
                 Assert.False(Node(Tree(form), "Recent Tags", TagSetTag[2]).Checked);
                 form.Close();
             }));

@@ -10,12 +10,6 @@ namespace ResponseUI.Tests
     // J3, J4, J8: FormTags and its TagTree as TagDialog shows them
     public class TagsTests
     {
-        static readonly string[] Leaf = { "Ohio Math", "Grade 3", "Number", "1 Whole numbers", "1.a Read and write numbers to 1000" };
-
-        static void OhioTeacher()
-        {
-            Teacher("US", "Ohio", "3", "Number", "Ohio Math", "1,2");
-        }
 
         static string[] SubjectsOffered(Form form)
         {
@@ -54,9 +48,9 @@ namespace ResponseUI.Tests
             Show(NewQuestion(), On("FormTags", form =>
             {
                 TreeView tree = Tree(form);
-                TreeNode leaf = Node(tree, Leaf);
+                TreeNode leaf = Node(tree, OhioStandard);
                 leaf.Checked = true;
-                Assert.Equal(new[] { Leaf[4] }, Rows(form));
+                Assert.Equal(new[] { OhioStandard[4] }, Rows(form));
 
                 ListView list = Get<ListView>(form, "listViewQuestionTags");
                 tree.SelectedNode = Node(tree, "Custom Tags");
@@ -79,7 +73,7 @@ namespace ResponseUI.Tests
                 TagTree tagTree = Get<TagTree>(form, "treeTags");
                 TreeView tree = Tree(form);
                 ListView list = Get<ListView>(form, "listViewQuestionTags");
-                TreeNode leaf = Node(tree, Leaf);
+                TreeNode leaf = Node(tree, OhioStandard);
                 tree.SelectedNode = leaf;
 
                 Call(tagTree, "treeViewTags_DoubleClick", tree, EventArgs.Empty);
@@ -89,7 +83,7 @@ namespace ResponseUI.Tests
                 Assert.Empty(Rows(form));
 
                 Call(tagTree, "treeViewTags_KeyDown", tree, new KeyEventArgs(Keys.Return));
-                Assert.Equal(new[] { Leaf[4] }, Rows(form));
+                Assert.Equal(new[] { OhioStandard[4] }, Rows(form));
                 list.Items[0].Selected = true;
                 Call(form, "removeToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Empty(Rows(form));
@@ -97,7 +91,7 @@ namespace ResponseUI.Tests
 
                 DataObject dragged = new DataObject(leaf);
                 Call(form, "listViewQuestionTags_DragDrop", list, new DragEventArgs(dragged, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-                Assert.Equal(new[] { Leaf[4] }, Rows(form));
+                Assert.Equal(new[] { OhioStandard[4] }, Rows(form));
                 Call(tagTree, "treeViewTags_DragDrop", tree, new DragEventArgs(dragged, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
                 Assert.Empty(Rows(form));
                 form.Close();
@@ -112,7 +106,7 @@ namespace ResponseUI.Tests
             {
                 TreeView tree = Tree(form);
                 Assert.IsType<MixedCheckBoxesTreeView>(tree);
-                foreach (TreeNode group in new[] { Node(tree, Leaf.Take(4).ToArray()), Node(tree, "Ohio Math"), Node(tree, "Thinking Skills", "Remembering") })
+                foreach (TreeNode group in new[] { Node(tree, OhioStandard.Take(4).ToArray()), Node(tree, "Ohio Math"), Node(tree, "Thinking Skills", "Remembering") })
                 {
                     Assert.IsType<HiddenCheckBoxTreeNode>(group);
                     group.Checked = true;

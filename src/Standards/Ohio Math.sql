@@ -1,11 +1,7 @@
 -- Made-up sample curriculum: its grades, subjects and standards, nested two levels.
--- Standards run in tree order (a parent before its children); children counts each one's sub-standards.
-CREATE TABLE grade (grade TEXT, gradeInteger INT);
+.read Standards/curriculum.schema
 INSERT INTO grade VALUES ('1', 1), ('2', 2), ('3', 3);
-CREATE TABLE subject (id INT, description TEXT);
 INSERT INTO subject VALUES (1, 'Number'), (2, 'Measurement');
-CREATE TABLE standard (id INTEGER, GUID TEXT, parentGuid TEXT, number TEXT, description TEXT, year TEXT,
-  lowGradeInteger INT, highGradeInteger INT, subject INT, children INT);
 INSERT INTO standard VALUES
   (1, 'OHM-1', '', '1', 'Whole numbers', '2020', 1, 3, 1, 0),
   (2, 'OHM-1.a', 'OHM-1', '1.a', 'Read and write numbers to 1000', '2020', 2, 3, 1, 0),

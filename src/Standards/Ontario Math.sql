@@ -1,11 +1,7 @@
 -- Made-up sample curriculum: its grades, subjects and standards, nested two levels.
--- Standards run in tree order (a parent before its children); children counts each one's sub-standards.
-CREATE TABLE grade (grade TEXT, gradeInteger INT);
+.read Standards/curriculum.schema
 INSERT INTO grade VALUES ('Pre-Kindergarten', -1), ('Kindergarten', 0), ('1', 1);
-CREATE TABLE subject (id INT, description TEXT);
 INSERT INTO subject VALUES (1, 'Number Sense'), (2, 'Spatial Sense');
-CREATE TABLE standard (id INTEGER, GUID TEXT, parentGuid TEXT, number TEXT, description TEXT, year TEXT,
-  lowGradeInteger INT, highGradeInteger INT, subject INT, children INT);
 INSERT INTO standard VALUES
   (1, 'ONM-1', '', '1', 'Counting', '2020', -1, 1, 1, 0),
   (2, 'ONM-1.a', 'ONM-1', '1.a', 'Say number words in order', '2020', -1, 0, 1, 0),

@@ -1,11 +1,7 @@
 -- Made-up sample curriculum: its grades, subjects and standards, nested two levels.
--- Standards run in tree order (a parent before its children); children counts each one's sub-standards.
-CREATE TABLE grade (grade TEXT, gradeInteger INT);
+.read Standards/curriculum.schema
 INSERT INTO grade VALUES ('Kindergarten', 0), ('1', 1), ('2', 2);
-CREATE TABLE subject (id INT, description TEXT);
 INSERT INTO subject VALUES (1, 'Number'), (2, 'Geometry');
-CREATE TABLE standard (id INTEGER, GUID TEXT, parentGuid TEXT, number TEXT, description TEXT, year TEXT,
-  lowGradeInteger INT, highGradeInteger INT, subject INT, children INT);
 INSERT INTO standard VALUES
   (1, 'TXM-1', '', '1', 'Counting and cardinality', '2020', 0, 1, 1, 0),
   (2, 'TXM-1.a', 'TXM-1', '1.a', 'Count to 20 by ones', '2020', 0, 0, 1, 0),

@@ -1,11 +1,7 @@
 -- Made-up sample curriculum: its grades, subjects and standards, nested two levels.
--- Standards run in tree order (a parent before its children); children counts each one's sub-standards.
-CREATE TABLE grade (grade TEXT, gradeInteger INT);
+.read Standards/curriculum.schema
 INSERT INTO grade VALUES ('Kindergarten', 0), ('1', 1), ('2', 2);
-CREATE TABLE subject (id INT, description TEXT);
 INSERT INTO subject VALUES (1, 'Life Science'), (2, 'Earth Science');
-CREATE TABLE standard (id INTEGER, GUID TEXT, parentGuid TEXT, number TEXT, description TEXT, year TEXT,
-  lowGradeInteger INT, highGradeInteger INT, subject INT, children INT);
 INSERT INTO standard VALUES
   (1, 'TXS-1', '', '1', 'Living and nonliving things', '2020', 0, 1, 1, 0),
   (2, 'TXS-1.a', 'TXS-1', '1.a', 'Sort living and nonliving things', '2020', 0, 0, 1, 0),
