@@ -63,7 +63,6 @@ namespace ResponseUI
 
         public void DisableControls()
         {
-            m_dropDown.Close();
             Enabled = false;
         }
 
@@ -83,7 +82,6 @@ namespace ResponseUI
         private void CloseCombo()
         {
             m_dropDown.Close();
-            ShowControlText();
         }
 
         private void ShowControlText()
