@@ -28,6 +28,9 @@ namespace ResponseUI
             m_host.Padding = Padding.Empty;
             m_host.ControlAlign = System.Drawing.ContentAlignment.TopLeft;
             m_host.Size = control.Size;
+            // Mono's host disposes its control from the finalizer thread too, which fails there;
+            // it is disposed with the drop-down instead
+            GC.SuppressFinalize(m_host);
 
             m_dropDown = new ToolStripDropDown();
             m_dropDown.Padding = Padding.Empty;

@@ -147,18 +147,6 @@ namespace ResponseUI.Tests
             {
                 timer.Dispose();
             }
-            // disposed here, while the display is still there
-            Form formTags = Get<Form>(dialog, "formTags");
-            if (formTags != null)
-            {
-                Get<Form>(formTags, "m_formCustomize").Dispose();
-                formTags.Dispose();
-            }
-            Form formCustomize = Get<Form>(dialog, "formCustomize");
-            if (formCustomize != null)
-            {
-                formCustomize.Dispose();
-            }
             if (failure != null)
             {
                 throw new Exception("step failed", failure);
