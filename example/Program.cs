@@ -12,6 +12,8 @@ using ResponseUI;
 
 static class Program
 {
+    const string NOTEBOOK_KEY = @"Software\SMART Technologies\Notebook Software\SMART Notebook";
+
     [STAThread]
     static int Main(string[] args)
     {
@@ -26,9 +28,9 @@ static class Program
         {
             key.SetValue("SupportPath", supportPath);
         }
-        Registry.CurrentUser.CreateSubKey(@"Software\SMART Technologies\Notebook Software\SMART Notebook").Close();
+        Registry.CurrentUser.CreateSubKey(NOTEBOOK_KEY).Close();
 
-        ResourceManager.Initialize("Notebook", @"Software\SMART Technologies\Notebook Software\SMART Notebook");
+        ResourceManager.Initialize("Notebook", NOTEBOOK_KEY);
         Application.EnableVisualStyles();
 
         DialogResult result = new TagDialog().ShowDialog(Path.GetFullPath(args[0]));

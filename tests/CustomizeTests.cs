@@ -35,13 +35,11 @@ namespace ResponseUI.Tests
                 SelectRegion(form, "Texas");
                 Assert.Equal(new[] { "Ohio", "Texas" },
                     ((DataTable)Get<ComboBox>(form, "comboBoxRegion").DataSource).Rows.Cast<DataRow>().Select(r => r["authorityName"]).ToArray());
-                Assert.Equal(new[] { "Kindergarten", "Grade 1", "Grade 2" },
-                    Boxes(Get<MultiSelectComboDropDownList>(form, "m_gradeDropDownList")).Select(b => b.Text).ToArray());
+                Assert.Equal(new[] { "Kindergarten", "Grade 1", "Grade 2" }, Offered(form, "m_gradeDropDownList"));
 
                 Choose(form, "comboBoxGrades", "m_gradeDropDownList", "Kindergarten");
                 Assert.Equal("Kindergarten", Get<EXTCombo>(form, "comboBoxGrades").Text);
-                Assert.Equal(new[] { "Number", "Geometry", "Life Science", "Earth Science" },
-                    Boxes(Get<MultiSelectComboDropDownList>(form, "m_subjectDropDownList")).Select(b => b.Text).ToArray());
+                Assert.Equal(new[] { "Number", "Geometry", "Life Science", "Earth Science" }, Offered(form, "m_subjectDropDownList"));
                 Choose(form, "comboBoxSubjects", "m_subjectDropDownList", "Number");
 
                 Assert.Equal(new[] { "Thinking Skills", "Question Types" }, BoxTexts(form, "checkBoxExtension"));

@@ -15,7 +15,9 @@ namespace ResponseUI.Tests
                 connection.Open();
                 if (newVersion != null)
                 {
-                    new SqliteCommand("UPDATE version SET version = '" + newVersion + "'", connection).ExecuteNonQuery();
+                    SqliteCommand update = new SqliteCommand("UPDATE version SET version = @version", connection);
+                    update.Parameters.AddWithValue("@version", newVersion);
+                    update.ExecuteNonQuery();
                 }
                 return (string)new SqliteCommand("SELECT version FROM version", connection).ExecuteScalar();
             }

@@ -184,6 +184,14 @@ namespace ResponseUI.Tests
         }
 
         /// <summary>
+        /// The texts of the boxes that the named drop-down list of the form offers.
+        /// </summary>
+        public static string[] Offered(Form form, string list)
+        {
+            return Boxes(Get<MultiSelectComboDropDownList>(form, list)).Select(b => b.Text).ToArray();
+        }
+
+        /// <summary>
         /// Opens the combo, checks the named boxes of its drop-down list and closes it again.
         /// </summary>
         public static void Choose(Form form, string combo, string list, params string[] names)

@@ -11,11 +11,6 @@ namespace ResponseUI.Tests
     public class TagsTests
     {
 
-        static string[] SubjectsOffered(Form form)
-        {
-            return Boxes(Get<MultiSelectComboDropDownList>(form, "m_subjectDropDownList")).Select(b => b.Text).ToArray();
-        }
-
         [Fact]
         public void ChoosingGradesAndSubjectsRebuildsTheStandardsAndSavesTheChoice()
         {
@@ -23,12 +18,12 @@ namespace ResponseUI.Tests
             Show(NewQuestion(), On("FormTags", form =>
             {
                 TreeView tree = Tree(form);
-                Assert.Equal(new[] { "Number" }, SubjectsOffered(form));
+                Assert.Equal(new[] { "Number" }, Offered(form, "m_subjectDropDownList"));
                 Assert.Equal(new[] { "Grade 3" }, Texts(Node(tree, "Ohio Math").Nodes));
 
                 Choose(form, "comboBoxGrades", "m_gradeDropDownList", "Grade 1", "Grade 3");
                 Assert.Equal("Grade 1, Grade 3", Get<EXTCombo>(form, "comboBoxGrades").Text);
-                Assert.Equal(new[] { "Number", "Measurement" }, SubjectsOffered(form));
+                Assert.Equal(new[] { "Number", "Measurement" }, Offered(form, "m_subjectDropDownList"));
                 Assert.Equal("1,3", Profile("grade"));
                 Assert.Equal(new[] { "Grade 1", "Grade 3" }, Texts(Node(tree, "Ohio Math").Nodes));
                 Assert.Equal(new[] { "Number" }, Texts(Node(tree, "Ohio Math", "Grade 1").Nodes));
