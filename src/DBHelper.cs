@@ -300,12 +300,14 @@ namespace ResponseUI
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
 
             
+            bool first = true;
             foreach (string row in values)
             {
-                if(builder.Length > 0)
+                if(!first)
                 {
                     builder.Append(',');    
                 }
+                first = false;
 
                 // Only fields holding a double quote or a comma are wrapped, with inner quotes
                 // doubled, e.g. a, b,c and say "hi" become a,"b,c","say ""hi""". Spaces and line

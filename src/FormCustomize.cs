@@ -394,6 +394,8 @@ namespace ResponseUI
             int XOrigin = m_extensionCheckBoxes[m_extensionCheckBoxes.Count - 1].Left;
             int YOrigin = m_extensionCheckBoxes[m_extensionCheckBoxes.Count - 1].Bottom+2;
 
+            //read from profile settings
+            string curriculumProfileStr = DBHelper.GetCurriculumProfile();
             int i = 0;
             foreach (Curriculum curriculum in m_curriculumList)
             {
@@ -409,11 +411,10 @@ namespace ResponseUI
                     checkBoxCurriculum.RightToLeft = RightToLeft.Inherit;
                     checkBoxCurriculum.CheckedChanged += new EventHandler(checkBox_CheckedChanged);
                     i++;
+                    m_curriculumCheckBoxes.Add(checkBoxCurriculum);
 
                     if (firstShow)
                     {
-                        //read from profile settings
-                        string curriculumProfileStr = DBHelper.GetCurriculumProfile();
                         if (curriculumProfileStr != "N/A")
                         {
                             List<string> curriculums = new List<string>();
@@ -451,9 +452,13 @@ namespace ResponseUI
                     checkBoxCurriculum.Left = XOrigin;
                     checkBoxCurriculum.Top = YOrigin;
                     this.Controls.Add(checkBoxCurriculum);
-                    m_curriculumCheckBoxes.Add(checkBoxCurriculum);
                     YOrigin = YOrigin + checkBoxCurriculum.Height + 2;
                 }
+            }
+
+            foreach (CheckBox prevCheckBox in checkBoxCurriculumList)
+            {
+                prevCheckBox.Dispose();
             }
 
             if (YOrigin > ClientRectangle.Height)

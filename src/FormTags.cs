@@ -125,6 +125,7 @@ namespace ResponseUI
             UIHelper.LocalizeControls(this);
             SetRightToLeft(ResourceManager.IsRightToLeft());
             listViewQuestionTags.Items.Clear();
+            m_tagNodeList.Clear();
             m_bProcessValueChangeEvent = false;
             GetCountry();
             UIHelper.GetAuthority(m_dataStore, m_countryID, comboBoxRegion);
@@ -166,6 +167,7 @@ namespace ResponseUI
                 int nSelected = m_tagNodeList.IndexOf(data.Node);
                 if (nSelected < 0)
                 {
+                    m_bProcessValueChangeEvent = true;
                     return;
                 }
                 listViewQuestionTags.Items.RemoveAt(nSelected);
@@ -202,10 +204,12 @@ namespace ResponseUI
                             {
                                 m_tagNodeList.RemoveAt(i);
                                 m_tagNodeList.Insert(i, data.Node);
+                                m_bProcessValueChangeEvent = true;
                                 return; // a null tagNode is updated with this optional tag
                             }
                         }
                     }
+                    m_bProcessValueChangeEvent = true;
                     return; // this means an unchecked standard cb is cleared
                 }
                 // Both columns get the new text, matching how rows are created.

@@ -46,6 +46,10 @@ namespace ResponseUI
         //Clear the control
         public void Clear()
         {
+            foreach (CheckBox check in m_listCheckBoxes)
+            {
+                check.Dispose();
+            }
             m_listCheckBoxes.Clear();
 
         }
@@ -56,6 +60,7 @@ namespace ResponseUI
 
             flowLayoutPanel1.RightToLeft = RightToLeft.Inherit;
             flowLayoutPanel1.WrapContents = m_multiColumn;
+            Clear();
             flowLayoutPanel1.Controls.Clear();
 
             m_listCheckBoxes.Clear();

@@ -599,6 +599,9 @@ namespace ResponseUI {
 						}
 					}
 				}
+				if (subjectIntList.Length == 0) {
+					continue;
+				}
 				subjectIntList = subjectIntList.Substring (0, subjectIntList.Length - 1);
 
 				DataTable standardTable = m_dataStore.GetStandardsOnSubjects (curriculum, gradeIntList [gradeIntList.Count - 1], gradeIntList [0], subjectIntList);
@@ -1426,6 +1429,11 @@ namespace ResponseUI {
 							m_otherTagsRootNode = null;
 						}
 
+						foreach (TreeNode sameNode in (otherNode.Tag as NodeInfo).SameGUIDNodeList) {
+							(sameNode.Tag as NodeInfo).SameGUIDNodeList.Remove (otherNode);
+							(sameNode.Tag as NodeInfo).SameGUIDNodeList.Add (node);
+							(node.Tag as NodeInfo).SameGUIDNodeList.Add (sameNode);
+						}
 						m_hashtableOtherTags.Remove ((otherNode.Tag as NodeInfo).GUID);
 						otherNode.Tag = null;
 					}

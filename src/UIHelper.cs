@@ -157,7 +157,7 @@ namespace ResponseUI
 
                 if ( ctrl.ContextMenuStrip != null )
                 {
-                    foreach ( ToolStripMenuItem item in ctrl.ContextMenuStrip.Items )
+                    foreach ( ToolStripItem item in ctrl.ContextMenuStrip.Items )
                     {
                         if ( item.Tag == null )
                             item.Tag = item.Text;

@@ -78,5 +78,38 @@ namespace ResponseUI.Tests
                 form.Close();
             }));
         }
+
+        [Fact]
+        public void ACustomTagMadeAgainTakesOverItsRowUnderOtherTags()
+        {
+            OhioTeacher();
+            string question = NewQuestion();
+            Show(question, On("FormTags", form =>
+            {
+                TreeView tree = Tree(form);
+                Create(Get<TagTree>(form, "treeTags"), tree, Node(tree, "Custom Tags")).Checked = true;
+                Get<Button>(form, "buttonOk").PerformClick();
+            }));
+            Show(NewQuestion(), On("FormTags", form =>
+            {
+                Tree(form).SelectedNode = Node(Tree(form), "Custom Tags", "New Tag");
+                Call(Get<TagTree>(form, "treeTags"), "removeCustomTagToolStripMenuItem_Click", null, EventArgs.Empty);
+                form.Close();
+            }));
+
+            Show(question, On("FormTags", form =>
+            {
+                TreeView tree = Tree(form);
+                Assert.True(Node(tree, "Other Tags", "New Tag").Checked);
+                TreeNode again = Create(Get<TagTree>(form, "treeTags"), tree, Node(tree, "Custom Tags"));
+                Assert.True(again.Checked);
+                Assert.Null(Node(tree, "Other Tags"));
+                Assert.Single(Rows(form));
+
+                Choose(form, "comboBoxGrades", "m_gradeDropDownList", "Grade 1", "Grade 3");
+                Assert.Equal(new[] { "Grade 1", "Grade 3" }, Texts(Node(tree, "Ohio Math").Nodes));
+                form.Close();
+            }));
+        }
     }
 }

@@ -57,6 +57,22 @@ namespace ResponseUI.Tests
         }
 
         [Fact]
+        public void AProfileWithoutCurriculaGetsEveryMatchingCurriculum()
+        {
+            Teacher("US", "Texas", "0", "Number,Life Science", "", "1,2");
+            Microsoft.Win32.Registry.CurrentUser.OpenSubKey(NOTEBOOK_KEY + @"\Teacher Profile", true).DeleteValue("curriculum");
+            Show(NewQuestion(),
+                On("FormTags", form => Call(form, "linkLabelMoreOptions_LinkClicked", null, null)),
+                On("FormCustomize", form =>
+                {
+                    Assert.Equal(new[] { "Texas Math", "Texas Science" }, BoxTexts(form, "checkBoxCurriculum"));
+                    Assert.Equal("Texas Math,Texas Science", Profile("curriculum"));
+                    form.Close();
+                }),
+                On("FormTags", form => form.Close()));
+        }
+
+        [Fact]
         public void ChosenRegionIsStillChosenInTagsAndAfterARestart()
         {
             NewTeacher();

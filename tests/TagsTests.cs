@@ -37,6 +37,18 @@ namespace ResponseUI.Tests
         }
 
         [Fact]
+        public void ACurriculumWithNoneOfTheChosenSubjectsIsLeftEmpty()
+        {
+            Teacher("US", "Texas", "0", "Number", "Texas Math,Texas Science", "1,2");
+            Show(NewQuestion(), On("FormTags", form =>
+            {
+                Assert.Equal(new[] { "Kindergarten" }, Texts(Node(Tree(form), "Texas Math").Nodes));
+                Assert.Empty(Node(Tree(form), "Texas Science").Nodes);
+                form.Close();
+            }));
+        }
+
+        [Fact]
         public void CheckingALeafAddsARowUncheckingRemovesItAndARowSelectsItsNode()
         {
             OhioTeacher();
@@ -89,6 +101,11 @@ namespace ResponseUI.Tests
                 Assert.Equal(new[] { OhioStandard[4] }, Rows(form));
                 Call(tagTree, "treeViewTags_DragDrop", tree, new DragEventArgs(dragged, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
                 Assert.Empty(Rows(form));
+
+                // a node with no row dropped on the tree leaves the selectors working
+                Call(tagTree, "treeViewTags_DragDrop", tree, new DragEventArgs(dragged, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+                Choose(form, "comboBoxGrades", "m_gradeDropDownList", "Grade 1", "Grade 3");
+                Assert.Equal(new[] { "Grade 1", "Grade 3" }, Texts(Node(tree, "Ohio Math").Nodes));
                 form.Close();
             }));
         }
