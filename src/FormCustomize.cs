@@ -198,7 +198,7 @@ namespace ResponseUI
             if (comboBoxCountries.Items.Count == 0)
             {
                 DataTable datatable = m_dataStore.GetAllCountries();
-                object[] others = new object[] { (short)32767, "OTHER", ResourceManager.GetTranslatedString(ResourceManager.OTHER) };
+                object[] others = new object[] { short.MaxValue, "OTHER", ResourceManager.GetTranslatedString(ResourceManager.OTHER) };
                 datatable.Rows.Add(others);
 
                 comboBoxCountries.DataSource = datatable;
@@ -235,9 +235,9 @@ namespace ResponseUI
             }
 
             if (!bFoundCountry)
-                comboBoxCountries.SelectedValue = 32767;
+                comboBoxCountries.SelectedValue = (int)short.MaxValue;
 
-            if (Convert.ToInt16(comboBoxCountries.SelectedValue) == 32767)
+            if (Convert.ToInt16(comboBoxCountries.SelectedValue) == short.MaxValue)
             {
                 labelNoStandards.Visible = true;
                 pictureBoxWarning1.Visible = true;
@@ -261,7 +261,7 @@ namespace ResponseUI
                     comboBoxCountries.SelectedValue,
                     comboBoxRegion);
 
-                if (Convert.ToInt16(comboBoxCountries.SelectedValue) == 32767)
+                if (Convert.ToInt16(comboBoxCountries.SelectedValue) == short.MaxValue)
                 {
                     labelNoStandards.Visible = true;
                     pictureBoxWarning1.Visible = true;
@@ -475,7 +475,7 @@ namespace ResponseUI
                 int selectedCountryId = Convert.ToInt16(selectedRow);
                 DataTable dt = comboBoxCountries.DataSource as DataTable;
 
-                if (selectedCountryId == 32767)
+                if (selectedCountryId == short.MaxValue)
                 {
                     //others
                     string currentCountryCode = DBHelper.GetCountryProfile();

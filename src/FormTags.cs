@@ -137,14 +137,14 @@ namespace ResponseUI
         }
 
         /// <summary>
-        /// Operation 0 adds a row, 1 removes one, 2 updates one in place. The gate is dropped so
-        /// that changing the list's selection here does not call back into the tree.
+        /// ADD_TAG adds a row, DELETE_TAG removes one, UPDATE_TAG updates one in place. The gate is
+        /// dropped so that changing the list's selection here does not call back into the tree.
         /// </summary>
         public void TagHasChanged(Object sender, TagChangeEventArgs data)
         {
             m_bProcessValueChangeEvent = false;
             
-            if (data.Operation == 0) // add
+            if (data.Operation == TagTree.ADD_TAG)
             {
                 ListViewItem item = new ListViewItem(new string[2] { data.Text, data.Text });
                 // Add returns the inserted item, and its index is where the node goes, so both
@@ -161,7 +161,7 @@ namespace ResponseUI
                     listViewQuestionTags.Columns[1].Width = listViewQuestionTags.Width - SystemInformation.VerticalScrollBarWidth - 4;
                 }
             }
-            else if (data.Operation == 1) // remove
+            else if (data.Operation == TagTree.DELETE_TAG)
             {
                 // A node that has no row is ignored.
                 int nSelected = m_tagNodeList.IndexOf(data.Node);
@@ -188,7 +188,7 @@ namespace ResponseUI
                     listViewQuestionTags.Items[nSelected].Selected = true;
                 }
             }
-            else if (data.Operation == 2) // update
+            else if (data.Operation == TagTree.UPDATE_TAG)
             {
                 int nSelected = m_tagNodeList.IndexOf(data.Node);
                 if (nSelected < 0)
@@ -257,11 +257,11 @@ namespace ResponseUI
         private void listViewQuestionTags_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
             // Dropping only asks the tree to add the node; the row appears when TagHasChanged
-            // receives operation 0.
+            // receives ADD_TAG.
             if (e.Data.GetDataPresent(typeof(TreeNode)) && e.Effect == DragDropEffects.Copy)
             {
                 TreeNode node = (TreeNode)e.Data.GetData(typeof(TreeNode));
-                treeTags.AddRemoveTag(0, node);
+                treeTags.AddRemoveTag(TagTree.ADD_TAG, node);
             }
         }
 
@@ -296,8 +296,8 @@ namespace ResponseUI
             if (listViewQuestionTags.SelectedIndices.Count > 0)
             {
                 // MultiSelect is off, so index 0 is the only selection. The row is removed only
-                // when TagHasChanged receives operation 1.
-                treeTags.AddRemoveTag(1, m_tagNodeList[listViewQuestionTags.SelectedIndices[0]]);
+                // when TagHasChanged receives DELETE_TAG.
+                treeTags.AddRemoveTag(TagTree.DELETE_TAG, m_tagNodeList[listViewQuestionTags.SelectedIndices[0]]);
             }
         }
 
@@ -307,7 +307,7 @@ namespace ResponseUI
             {
                 if (listViewQuestionTags.SelectedIndices.Count > 0)
                 {
-                    treeTags.AddRemoveTag(1, m_tagNodeList[listViewQuestionTags.SelectedIndices[0]]);
+                    treeTags.AddRemoveTag(TagTree.DELETE_TAG, m_tagNodeList[listViewQuestionTags.SelectedIndices[0]]);
                 }
             }
         }

@@ -1214,7 +1214,7 @@ namespace ResponseUI {
 
 		private void timer1_Tick(object sender, EventArgs e) {
 			treeViewTags.LabelEdit = true;
-			m_customTagAction = 2;    //update
+			m_customTagAction = UPDATE_TAG;
 			treeViewTags.SelectedNode.BeginEdit ();
 			m_currentEditNode = treeViewTags.SelectedNode;
 			timer1.Enabled = false;
@@ -1333,7 +1333,7 @@ namespace ResponseUI {
 			currentNode.Expand ();
 			newNode.EnsureVisible ();
 			treeViewTags.SelectedNode = newNode;
-			m_customTagAction = 0;
+			m_customTagAction = ADD_TAG;
 			EditCustomTagNode ();
 		}
 
@@ -1349,7 +1349,7 @@ namespace ResponseUI {
 		}
 
 		private void renameCustomTagToolStripMenuItem_Click(object sender, EventArgs e) {
-			m_customTagAction = 2;    //update
+			m_customTagAction = UPDATE_TAG;
 			EditCustomTagNode ();
 		}
 
@@ -1449,7 +1449,7 @@ namespace ResponseUI {
 		private void treeViewTags_AfterLabelEdit(object sender, NodeLabelEditEventArgs e) {
 			//1. ignore case where the label is empty or blank
 			if (String.IsNullOrWhiteSpace (e.Label) || e.Label == e.Node.Text) {
-				if (m_customTagAction == 0) {
+				if (m_customTagAction == ADD_TAG) {
 					UpdateNodeTag (UPDATE_TAG, e.Node, null);
 				}
 				e.CancelEdit = true;
