@@ -52,18 +52,18 @@ namespace ResponseUI
         {
             get
             {
-                string gradesecurriculum = string.Empty;
+                string grades = string.Empty;
                 foreach (string str in m_gradeIntSet)
                 {
-                    gradesecurriculum = gradesecurriculum + str + ",";
+                    grades = grades + str + ",";
                 }
 
-                if (gradesecurriculum.Length > 1)
+                if (grades.Length > 1)
                 {
-                    gradesecurriculum = gradesecurriculum.Substring(0, gradesecurriculum.Length - 1);
+                    grades = grades.Substring(0, grades.Length - 1);
                 }
 
-                return gradesecurriculum;
+                return grades;
             }
         }
 

@@ -37,10 +37,10 @@ namespace ResponseUI
                 return Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SMART Response", "Standards");
             }
 
-            string softPath = installInfoKey.GetValue("SupportPath") as string;
-            if (softPath != null)
+            string supportPath = installInfoKey.GetValue("SupportPath") as string;
+            if (supportPath != null)
             {
-                path = Path.Combine(softPath, "Standards");
+                path = Path.Combine(supportPath, "Standards");
             }       
 
             return path;

@@ -469,10 +469,10 @@ namespace ResponseUI
 
         private void SaveCountry()
         {
-            object selectedRow = comboBoxCountries.SelectedValue;
-            if (selectedRow.GetType().Name.Contains("Int"))
+            object selectedValue = comboBoxCountries.SelectedValue;
+            if (selectedValue.GetType().Name.Contains("Int"))
             {
-                int selectedCountryId = Convert.ToInt16(selectedRow);
+                int selectedCountryId = Convert.ToInt16(selectedValue);
                 DataTable dt = comboBoxCountries.DataSource as DataTable;
 
                 if (selectedCountryId == short.MaxValue)

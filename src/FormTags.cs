@@ -347,9 +347,9 @@ namespace ResponseUI
             }
 
             {
-                string strState = DBHelper.CreateCSVString(lFileName);
-                DBHelper.SaveCurriculumProfile(strState);
-                return !string.IsNullOrWhiteSpace(strState);
+                string curriculumProfile = DBHelper.CreateCSVString(lFileName);
+                DBHelper.SaveCurriculumProfile(curriculumProfile);
+                return !string.IsNullOrWhiteSpace(curriculumProfile);
             }
         }
 

@@ -550,9 +550,9 @@ namespace ResponseUI {
 
 			// 2. convert to int
 			foreach (String s in gradeIntList) {
-				int ii = Convert.ToInt16 (s);
-				gradeList.Add (Convert.ToInt16 (ii));
-				gradeStringList.Add (UIHelper.GetGradeString (ii));
+				int grade = Convert.ToInt16 (s);
+				gradeList.Add (Convert.ToInt16 (grade));
+				gradeStringList.Add (UIHelper.GetGradeString (grade));
 			}
 
 			// 3. initialize all necessary list
@@ -820,15 +820,15 @@ namespace ResponseUI {
 				}
 			}
 
-			TreeNode nd = null;
+			TreeNode child = null;
 			if (isLeafNode) {
-				nd = new TreeNode (text);
+				child = new TreeNode (text);
 			} else {
-				nd = new HiddenCheckBoxTreeNode (text);
+				child = new HiddenCheckBoxTreeNode (text);
 			}
-			nd.Tag = info;
-			parent.Nodes.Add (nd);
-			return nd;
+			child.Tag = info;
+			parent.Nodes.Add (child);
+			return child;
 		}
 
 		private void ConstructOtherTagTree(DataTable tagTable) {
@@ -873,25 +873,25 @@ namespace ResponseUI {
 						continue;
 					}
 
-					TreeNode node1 = this.m_otherTagsRootNode;
+					TreeNode parentNode = this.m_otherTagsRootNode;
 					if (row.Field<String> ("category") == STANDARD_TAG) {
 						// construct the curriculum
 						String curriculum = row.Field<String> ("curriculum");
 						String gradeString = UIHelper.GetGradeString(Convert.ToInt16 (row.Field<String> ("grade")));
 						String subject = row.Field<String> ("subject");
 
-						node1 = this.CreateChildNode (node1, curriculum, false, null);
-						node1 = this.CreateChildNode (node1, gradeString, false, null);
-						node1 = this.CreateChildNode (node1, subject, false, null);
+						parentNode = this.CreateChildNode (parentNode, curriculum, false, null);
+						parentNode = this.CreateChildNode (parentNode, gradeString, false, null);
+						parentNode = this.CreateChildNode (parentNode, subject, false, null);
 					} else if (row.Field<String> ("category") == EXTENSION_TAG) {
 						String category = row.Field<String> ("curriculum");
-						node1 = this.CreateChildNode (node1, category, false, null);
+						parentNode = this.CreateChildNode (parentNode, category, false, null);
 					}
 
 					for (int k = startIndex; k <= endIndex; k++) {
 						NodeInfo info = new NodeInfo (tagTable.Rows [k]);
-						TreeNode current = this.CreateChildNode (node1, tagTable.Rows [k].Field<String> ("description"), k == endIndex, info);
-						node1 = current;
+						TreeNode current = this.CreateChildNode (parentNode, tagTable.Rows [k].Field<String> ("description"), k == endIndex, info);
+						parentNode = current;
 						if (k == endIndex) {
 							TreeNode otherNode = m_hashtableOtherTags [info.GUID] as TreeNode;
 							if (otherNode == null) {
@@ -983,16 +983,16 @@ namespace ResponseUI {
 							m_hashtableMruLeaves.Add (info.GUID, newNode);
 
 							// update the sameGUID list;
-							TreeNode node1 = null;
-							if ((node1 = m_hashtableStandards [info.GUID] as TreeNode) != null ||
-							(node1 = m_hashtableExtension [info.GUID] as TreeNode) != null ||
-							(node1 = m_hashtableOtherTags [info.GUID] as TreeNode) != null) {
-								foreach (TreeNode node in (node1.Tag as NodeInfo).SameGUIDNodeList) {
+							TreeNode tagNode = null;
+							if ((tagNode = m_hashtableStandards [info.GUID] as TreeNode) != null ||
+							(tagNode = m_hashtableExtension [info.GUID] as TreeNode) != null ||
+							(tagNode = m_hashtableOtherTags [info.GUID] as TreeNode) != null) {
+								foreach (TreeNode node in (tagNode.Tag as NodeInfo).SameGUIDNodeList) {
 									(leafNode.Tag as NodeInfo).SameGUIDNodeList.Add (node);
 									(node.Tag as NodeInfo).SameGUIDNodeList.Add (leafNode);
 								}
-								(leafNode.Tag as NodeInfo).SameGUIDNodeList.Add (node1);
-								(node1.Tag as NodeInfo).SameGUIDNodeList.Add (leafNode);
+								(leafNode.Tag as NodeInfo).SameGUIDNodeList.Add (tagNode);
+								(tagNode.Tag as NodeInfo).SameGUIDNodeList.Add (leafNode);
 							}
 
 							this.m_mruNodeList.Add (leafNode);
@@ -1027,9 +1027,9 @@ namespace ResponseUI {
 		// apply tags could be checked
 		private void CheckMruTreeNodes() {
 			for (int k = 0; k < m_checkedNodes.Count; k++) {
-				TreeNode nd = m_checkedNodes [k];
+				TreeNode checkedNode = m_checkedNodes [k];
 				foreach (TreeNode node in m_mruRootNode.Nodes) {
-					if ((nd.Tag as NodeInfo).GUID == (node.Tag as NodeInfo).GUID) {
+					if ((checkedNode.Tag as NodeInfo).GUID == (node.Tag as NodeInfo).GUID) {
 						this.m_nodeEvent = false;
 						node.Checked = true;
 						this.m_nodeEvent = true;
@@ -1056,8 +1056,8 @@ namespace ResponseUI {
 				return;
 			}
 
-			TreeNode node1 = null;
-			TreeNode node2 = null;
+			TreeNode checkedSameNode = null;
+			TreeNode mruSameNode = null;
 
 			if (operation == ADD_TAG) {
 				this.m_nodeEvent = false;
@@ -1074,21 +1074,21 @@ namespace ResponseUI {
 				foreach (TreeNode sameNode in (node.Tag as NodeInfo).SameGUIDNodeList) {
 					if (m_checkedNodes.Contains (sameNode)) {
 						this.m_checkedNodes.Remove (sameNode);
-						node1 = sameNode;
+						checkedSameNode = sameNode;
 					}
 
 					if (m_MruCheckedNodes.Contains (sameNode)) {
 						this.m_MruCheckedNodes.Remove (sameNode);
-						node2 = sameNode;
+						mruSameNode = sameNode;
 					}
 					sameNode.Checked = false;
 				}
 
-				if (node1 == null) {
+				if (checkedSameNode == null) {
 					this.m_checkedNodes.Remove (node);
 				}
 
-				if (node2 == null) {
+				if (mruSameNode == null) {
 					this.m_MruCheckedNodes.Remove (node);
 				}
 				node.Checked = false;
@@ -1108,8 +1108,8 @@ namespace ResponseUI {
 				}
 			}
 
-			if (node1 != null) {
-				OnTagChanged (this, new TagChangeEventArgs (operation, node1, tag));
+			if (checkedSameNode != null) {
+				OnTagChanged (this, new TagChangeEventArgs (operation, checkedSameNode, tag));
 			} else {
 				OnTagChanged (this, new TagChangeEventArgs (operation, node, tag));
 			}
@@ -1359,13 +1359,13 @@ namespace ResponseUI {
 			List<long> removeIDList = new List<long> ();
 			UpdateNodeTag (DELETE_TAG, node, removeIDList);
 
-			string cmd = "";
+			string ids = "";
 			foreach(long id in removeIDList) {
-				cmd = cmd + id.ToString () + ",";
+				ids = ids + id.ToString () + ",";
 			}
-			cmd = cmd.Substring (0, cmd.Length - 1);
+			ids = ids.Substring (0, ids.Length - 1);
 
-			m_dataStore.DeleteCustomTag (cmd);
+			m_dataStore.DeleteCustomTag (ids);
 
 			TreeNode parent = node.Parent;
 			parent.Nodes.Remove (node);
@@ -1373,10 +1373,10 @@ namespace ResponseUI {
 			if (parent != m_customTagsRootNode && parent.Nodes.Count == 0) {
 				TreeNode parentNode = new TreeNode (parent.Text);
 				parentNode.Tag = parent.Tag;
-				TreeNode ddNode = parent.Parent;
-				int index = ddNode.Nodes.IndexOf (parent);
-				ddNode.Nodes.RemoveAt (index);
-				ddNode.Nodes.Insert (index, parentNode);
+				TreeNode grandParent = parent.Parent;
+				int index = grandParent.Nodes.IndexOf (parent);
+				grandParent.Nodes.RemoveAt (index);
+				grandParent.Nodes.Insert (index, parentNode);
 				treeViewTags.SelectedNode = parentNode;
 			}
 		}
@@ -1395,8 +1395,8 @@ namespace ResponseUI {
 			}
 
 			if (node is HiddenCheckBoxTreeNode) {
-				foreach (TreeNode ndd in node.Nodes) {
-					UpdateNodeTag (operation, ndd, idList);
+				foreach (TreeNode child in node.Nodes) {
+					UpdateNodeTag (operation, child, idList);
 				}
 			} else {
 				if (operation == UPDATE_TAG) {
@@ -1461,8 +1461,8 @@ namespace ResponseUI {
 			String newLabel = e.Label;
 
 			//2. check if a tag with the same name exists in the same node
-			foreach (TreeNode nd in node.Parent.Nodes) {
-				if (nd != node && nd.Text == newLabel) {
+			foreach (TreeNode sibling in node.Parent.Nodes) {
+				if (sibling != node && sibling.Text == newLabel) {
 					e.CancelEdit = true;
 					treeViewTags.LabelEdit = false;
 					MessageBox.Show (ResourceManager.GetTranslatedString (ResourceManager.SAME_TAG_WARNING), 

@@ -21,8 +21,8 @@ namespace ResponseUI
                 {
                     Curriculum curriculum = new Curriculum();
                     curriculum.FileName = filename;
-                    string count = DBHelper.ExtractDB( filename, DBHelper.GetDBInstallPath(), DBHelper.GetDBExtractPath() );
-                    if ( !string.IsNullOrEmpty( count ) )
+                    string extractedPath = DBHelper.ExtractDB( filename, DBHelper.GetDBInstallPath(), DBHelper.GetDBExtractPath() );
+                    if ( !string.IsNullOrEmpty( extractedPath ) )
                     {
                         dataStore.SetDatabaseDirectory( DBHelper.GetDBExtractPath() );
                         DataTable grades = dataStore.GetAllGrades( filename );
@@ -215,11 +215,11 @@ namespace ResponseUI
             foreach ( Curriculum curriculum in curriculumList )
             {
                 // parse grades
-                List<string> gradeSet = new List<string>();
-                DBHelper.ParseCSVString( gradeSet, gradeDropDownList.DisplayID );
+                List<string> selectedIds = new List<string>();
+                DBHelper.ParseCSVString( selectedIds, gradeDropDownList.DisplayID );
 
                 bool gradeFound = false;
-                foreach ( string grade in gradeSet )
+                foreach ( string grade in selectedIds )
                 {
                     if ( curriculum.ContainGrade( grade ) )
                     {
@@ -230,11 +230,11 @@ namespace ResponseUI
                 curriculum.GradeSelected = gradeFound;
 
                 // parse subjects
-                gradeSet.Clear();
-                DBHelper.ParseCSVString( gradeSet, subjectDropDownList.DisplayID );
+                selectedIds.Clear();
+                DBHelper.ParseCSVString( selectedIds, subjectDropDownList.DisplayID );
 
                 bool subjectFound = false;
-                foreach ( string subj in gradeSet )
+                foreach ( string subj in selectedIds )
                 {
                     if ( curriculum.ContainSubject( subj ) )
                     {
@@ -313,8 +313,8 @@ namespace ResponseUI
                 return false;
             }
 
-            string curriculum = DBHelper.GetAuthorityProfile();
-            if ( string.IsNullOrEmpty( curriculum ) )
+            string authority = DBHelper.GetAuthorityProfile();
+            if ( string.IsNullOrEmpty( authority ) )
             {
                 ResetRegion( comboBoxRegion, ResourceManager.GetTranslatedString( ResourceManager.SELECT_REGION ) );
                 return false;
@@ -326,7 +326,7 @@ namespace ResponseUI
                 comboBoxRegion.DisplayMember = "authorityName";
                 comboBoxRegion.ValueMember = "authorityName";
                 comboBoxRegion.SelectedIndex = -1;
-                comboBoxRegion.SelectedValue = curriculum;
+                comboBoxRegion.SelectedValue = authority;
 
                 if ( comboBoxRegion.SelectedValue == null )
                 {
