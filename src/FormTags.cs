@@ -346,11 +346,9 @@ namespace ResponseUI
                 }
             }
 
-            {
-                string curriculumProfile = DBHelper.CreateCSVString(lFileName);
-                DBHelper.SaveCurriculumProfile(curriculumProfile);
-                return !string.IsNullOrWhiteSpace(curriculumProfile);
-            }
+            string curriculumProfile = DBHelper.CreateCSVString(lFileName);
+            DBHelper.SaveCurriculumProfile(curriculumProfile);
+            return !string.IsNullOrWhiteSpace(curriculumProfile);
         }
 
         /// <summary>

@@ -197,8 +197,7 @@ namespace ResponseUI
                     }
                 }
 
-                string ret = DBHelper.CreateCSVString(displayIDs);
-                return ret;
+                return DBHelper.CreateCSVString(displayIDs);
             }
         }
 

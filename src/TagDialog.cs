@@ -4,8 +4,8 @@ namespace ResponseUI
 {
     public class TagDialog
     {
-        System.Windows.Forms.Form formCustomize;
-        System.Windows.Forms.Form formTags;
+        FormCustomize formCustomize;
+        FormTags formTags;
 
         public TagDialog()
         {
@@ -37,15 +37,15 @@ namespace ResponseUI
                 //Only show the customize dialog for a new database
                 if (DBHelper.GetCurriculumProfile() == "N/A" && DBHelper.GetExtensionProfile() == "N/A")
                 {
-                    (formCustomize as FormCustomize).SetRightToLeft(ResourceManager.IsRightToLeft());
+                    formCustomize.SetRightToLeft(ResourceManager.IsRightToLeft());
                     if (DialogResult.OK != formCustomize.ShowDialog())
                     {
                         return System.Windows.Forms.DialogResult.Cancel;
                     }
                 }
 
-                (formTags as FormTags).SetOutputDBPath(outputDBPath);
-                (formTags as FormTags).SetRightToLeft(ResourceManager.IsRightToLeft());
+                formTags.SetOutputDBPath(outputDBPath);
+                formTags.SetRightToLeft(ResourceManager.IsRightToLeft());
 
                 return formTags.ShowDialog();
               

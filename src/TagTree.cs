@@ -166,7 +166,7 @@ namespace ResponseUI {
 			}
 
 			DataRow row = table.NewRow ();
-			row.SetField<long> ("id", (long)table.Rows.Count);
+			row.SetField<long> ("id", table.Rows.Count);
 			row.SetField<string> ("guid", info.GUID);
 			row.SetField<string> ("parentguid", info.ParentGUID);
 			row.SetField<string> ("category", info.Category);
@@ -177,7 +177,7 @@ namespace ResponseUI {
 			row.SetField<string> ("position", info.ID.ToString());
 			row.SetField<string> ("number", info.Number);
 			row.SetField<string> ("description", node.Text);
-			row.SetField<long> ("istag", (long)isTag);
+			row.SetField<long> ("istag", isTag);
 			table.Rows.Add (row);
 
 		}
@@ -551,7 +551,7 @@ namespace ResponseUI {
 			// 2. convert to int
 			foreach (String s in gradeIntList) {
 				int grade = Convert.ToInt16 (s);
-				gradeList.Add (Convert.ToInt16 (grade));
+				gradeList.Add (grade);
 				gradeStringList.Add (UIHelper.GetGradeString (grade));
 			}
 
@@ -738,8 +738,7 @@ namespace ResponseUI {
 					currentNode = currentNode.Parent;
 				}
 
-				String preGUID = "";
-				preGUID = currentNode.Tag == null ? currentExtensionName : (currentNode.Tag as NodeInfo).GUID;
+				String preGUID = currentNode.Tag == null ? currentExtensionName : (currentNode.Tag as NodeInfo).GUID;
 				info.GUID = preGUID + extensionDescription + (currentNode.Level + 1).ToString ();
 
 				node.Tag = info;
@@ -798,8 +797,7 @@ namespace ResponseUI {
 					currentNode = currentNode.Parent;
 				}
 
-				String preGUID = "";
-				preGUID = currentNode.Tag == null ? "custom" : (currentNode.Tag as NodeInfo).GUID;
+				String preGUID = currentNode.Tag == null ? "custom" : (currentNode.Tag as NodeInfo).GUID;
 				info.GUID = preGUID + desc + (currentNode.Level + 1).ToString ();
 
 				node.Tag = info;
@@ -1323,7 +1321,7 @@ namespace ResponseUI {
 			}
 
 			String value = String.Format ("'{0}','{1}',{2}", tagText.Replace("'", "''"), nextNumber, parentID);
-			long newTagID = (long)m_dataStore.InsertCustomTag (value);
+			long newTagID = m_dataStore.InsertCustomTag (value);
 
 			NodeInfo info = new NodeInfo (newTagID, newTagGuid + tagText + (currentNode.Level + 1).ToString(), parentID, "custom", "", "", "","", nextNumber);
 			TreeNode newNode = new TreeNode (tagText);
