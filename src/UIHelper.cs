@@ -26,9 +26,9 @@ namespace ResponseUI
                     {
                         dataStore.SetDatabaseDirectory( DBHelper.GetDBExtractPath() );
                         DataTable grades = dataStore.GetAllGrades( filename );
-                        foreach ( DataRow grow in grades.Rows )
+                        foreach ( DataRow gradeRow in grades.Rows )
                         {
-                            string gradeString = grow.Field<string>( "grade" );
+                            string gradeString = gradeRow.Field<string>( "grade" );
                             if ( Char.IsNumber( gradeString[0] ) )
                             {
                                 string gradeFormat = ResourceManager.GetTranslatedString( ResourceManager.GRADE );
@@ -40,7 +40,7 @@ namespace ResponseUI
                                 gradeString = ResourceManager.GetTranslatedString( gradeString );
                             }
 
-                            int gradeInt = grow.Field<int>( "gradeInteger" );
+                            int gradeInt = gradeRow.Field<int>( "gradeInteger" );
                             curriculum.AddGradeInt( gradeInt.ToString() );
 
                             // insert based on gradeInteger order
@@ -105,9 +105,9 @@ namespace ResponseUI
             {
                 // query subject based on grade
                 DataTable subjects = dataStore.GetAllSubjects( curric.FileName, gradeSet );
-                foreach ( DataRow srow in subjects.Rows )
+                foreach ( DataRow subjectRow in subjects.Rows )
                 {
-                    string subject = srow.Field<string>( "description" );
+                    string subject = subjectRow.Field<string>( "description" );
                     if ( !subjectList.Contains( subject ) )
                     {
                         subjectList.Add( subject );
