@@ -63,8 +63,6 @@ namespace ResponseUI
             Clear();
             flowLayoutPanel1.Controls.Clear();
 
-            m_listCheckBoxes.Clear();
-
 
             for (int i = 0; i < listText.Count; i++)
             {
