@@ -60,10 +60,7 @@ namespace ResponseUI.Tests
         public void AProfileWithoutCurriculaGetsEveryMatchingCurriculum()
         {
             Teacher("US", "Texas", "0", "Number,Life Science", "", "1,2");
-            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(NOTEBOOK_KEY + @"\Teacher Profile", true))
-            {
-                key.DeleteValue("curriculum");
-            }
+            DBHelper.DeleteCurriculumProfile();
             Show(NewQuestion(),
                 On("FormTags", form => Call(form, "linkLabelMoreOptions_LinkClicked", null, null)),
                 On("FormCustomize", form =>
